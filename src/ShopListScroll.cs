@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using openpr.utility;
+
+// The shop's scrolling lists: a node per row, made from the list's template node, showing the
+// row's name and price; pressing a node passes on its index.
+public class ShopListScroll : MonoBehaviour
+{
+    protected void MakeNodes(string templateName, List<Hashtable> rows, string nameKey, string priceFormat, Action<int> pressed)
+    {
+        GameObject template = gameObject.FindDeep(templateName);
+        foreach (Transform child in template.transform.parent)
+        {
+            if (child.gameObject != template)
+            {
+                Destroy(child.gameObject);
+            }
+        }
+        for (int i = 0; i < rows.Count; i++)
+        {
+            int index = i;
+            GameObject node = (GameObject)Instantiate(template);
+            node.name = templateName + i;
+            node.transform.SetParent(template.transform.parent);
+            node.SetActive(true);
+            node.FindDeep("NameText").GetComponent<Text>().text = (string)rows[i][nameKey];
+            node.FindDeep("PriceText").GetComponent<Text>().text = string.Format(priceFormat, rows[i]["price"]);
+            node.GetComponent<Button>().onClick.AddListener(() => pressed(index));
+        }
+    }
+}
