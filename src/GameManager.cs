@@ -3284,7 +3284,7 @@ public class GameManager : MonoBehaviour {
 
     public static int BGM_Volume {
         get{ 
-            return (int)(GameManager.mpBgm.volume / 100.0f);
+            return (int)Math.Round(GameManager.mpBgm.volume * 100.0f);
         }
         set{
             if (GameManager.mpBgm != null) {
@@ -3296,7 +3296,7 @@ public class GameManager : MonoBehaviour {
     public static int SE_Volume {
         get{ 
 		
-      		return (int)(GameManager.mpWav.volume / 100.0f);
+      		return (int)Math.Round(GameManager.mpWav.volume * 100.0f);
 		}
 		set{
 		    if (GameManager.mpWav != null) {
@@ -3307,7 +3307,7 @@ public class GameManager : MonoBehaviour {
 
     public static int Voice_Volume {
         get{ 
-            return (int)(GameManager.mpVce.volume / 100.0f);
+            return (int)Math.Round(GameManager.mpVce.volume * 100.0f);
         }
         set{
 			if (GameManager.mpVce != null) {
