@@ -3078,9 +3078,11 @@ public class GameManager : MonoBehaviour {
                         	print ("savior "+Json.Encode(value));
 							string ins = "insert into " + table + " ( ";
 							string val = "values( ";
-							foreach(string key in ((Hashtable)(indexkey[table])).Keys) {
+							List<object> columns = (List<object>)(indexkey[table]);
+							for (int i = 0; i < columns.Count; i += 2) {
+								string key = (string)columns[i];
 								ins += key + ", ";
-								if(((string)(((Hashtable)(indexkey[table]))[key])).Equals("text")) {
+								if(((string)columns[i + 1]).Equals("text")) {
 									val += "\"" + Convert.ToString(value[key]).Replace("\"", "\"\"") + "\", ";
 								} else {
 									val += value[key] + ", ";
