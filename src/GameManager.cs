@@ -3949,6 +3949,7 @@ public class GameManager : MonoBehaviour {
 				rht.Add (temp);
 			}
 			resultcount = got.Count;
+			offset += resultcount;
 			limit -= resultcount;
 		} while (resultcount == maxlimit && limit > 0);
 		
@@ -3963,17 +3964,14 @@ public class GameManager : MonoBehaviour {
 			script += " where " + where;
 		}
 		
-		if (offset != 0) {
-			script += " offset = " + offset;
-		}
-		if (limit != 0) {
-			script += " limit = " + limit;
+		if (offset != 0 || limit != 0) {
+			script = "select count(*) from (select * from " + table + (where != null ? " where " + where : string.Empty) + " limit " + (limit != 0 ? limit : -1) + " offset " + offset + ")";
 		}
 		
 		DataTable dt;
 		if (GameManager.phpkey.ContainsKey(table)) {
             dt = GameManager.userdb.ExecuteQuery(script);
-		} else if (GameManager.mstkey.ContainsKey(table)) {
+		} else if (GameManager.mstkey.ContainsKey(table.EndsWith("_mst") ? table.Substring(0, table.Length - 4) : table)) {
             dt = GameManager.masterdb.ExecuteQuery(script);
         }else{
 			throw new Exception("不正なテーブル名です");
