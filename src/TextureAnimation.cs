@@ -84,8 +84,12 @@ public class TextureAnimation : OHBehaviour {
 
                     Debug.Log(frame + "フレーム目");
 
-                    // A late image leaves textureData null, and null is assigned.
-                    imageRender.texture = this.textureData;
+                    // A late image leaves the image before it showing.
+                    if (this.textureData != null) {
+
+                        imageRender.texture = this.textureData;
+
+                    }
 
                     Resources.UnloadUnusedAssets();
 
