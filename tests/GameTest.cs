@@ -36,6 +36,14 @@ public abstract class GameTest
         return Host.Screen();
     }
 
+    // A start of the kept user.
+    protected static string Restart(string button = "")
+    {
+        Engine.Reset();
+        Host.Start(button);
+        return Host.Screen();
+    }
+
     protected static Hashtable User { get { return Server.User(int.Parse(GameManager.userid)); } }
 
     // Runs a coroutine to its end, as a behaviour of the scene would.
