@@ -3076,8 +3076,8 @@ public class GameManager : MonoBehaviour {
                         foreach(Hashtable data in md.Values) {
                         	Hashtable value = ChangeStringToNumber(data);
                         	print ("savior "+Json.Encode(value));
-							string ins = "insert into " + table + " ( ";
-							string val = "values( ";
+							string ins = "insert into " + table + " ( ref, ";
+							string val = "values( 0, ";
 							List<object> columns = (List<object>)(indexkey[table]);
 							for (int i = 0; i < columns.Count; i += 2) {
 								string key = (string)columns[i];
