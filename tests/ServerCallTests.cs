@@ -44,7 +44,7 @@ public class ServerCallTests : GameTest
     }
 
     [Fact]
-    public void DownloadMasterTakesOnlyNewVersions()
+    public void SecondStartKeepsTheUserAndDownloadsOnlyNewMasterVersions()
     {
         StartNew();
         Assert.Equal(10, GameManager.GetSqlOne("define_mst", "id = 5")["value"]);
@@ -54,18 +54,17 @@ public class ServerCallTests : GameTest
         Hashtable first = (Hashtable)((List<object>)item["rows"])[0];
         item["version"] = 2;
         first["item_name"] = "新しい回復薬";
+        string userid = GameManager.userid;
         try
         {
-            bool done = false;
-            GameManager.DownloadMaster(() => done = true);
-            Host.Run();
-            Assert.True(done);
+            Restart();
         }
         finally
         {
             item["version"] = 1;
             first["item_name"] = "回復薬";
         }
+        Assert.Equal(userid, GameManager.userid);
         Assert.Equal("新しい回復薬", GameManager.getDataName(2, 1));
         Assert.Null(GameManager.GetSqlOne("weapon_mst", "weapon_id = 1"));
         Assert.Contains("\"item\":2", PlayerPrefs.GetString(OHDefines.MST_VER));
