@@ -31,4 +31,11 @@ public class ShopListScroll : MonoBehaviour
             node.GetComponent<Button>().onClick.AddListener(() => pressed(index));
         }
     }
+
+    // A node per row of the shop's master table, in its ids' order; a press passes on its row.
+    protected void MakeNodes(string table, string idKey, string templateName, string nameKey, Action<Hashtable> action)
+    {
+        List<Hashtable> rows = GameManager.GetSql(table, null, "order by " + idKey);
+        MakeNodes(templateName, rows, nameKey, "ダイヤ{0}個", index => action(rows[index]));
+    }
 }
