@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using UnityEngine;
 
 // The base of the game's screens: their dialogs and image loading.
@@ -36,23 +35,12 @@ public class OHBehaviour : MonoBehaviour
         ShowDialog((string)res["userMessage"], "OK", string.Empty, string.Empty, null);
     }
 
-    // Reads an image file under GameManager.datapath, as GetSprite does; calls back with null when
-    // it can't be read.
+    // Reads an image file under GameManager.datapath through GetSprite; calls back with null when it
+    // can't be read.
     public IEnumerator GetTextureAsync(string path, Action<Texture2D> callback)
     {
-        Texture2D texture = new Texture2D(0, 0);
-        try
-        {
-            if (!texture.LoadImage(File.ReadAllBytes(GameManager.datapath + path)))
-            {
-                texture = null;
-            }
-        }
-        catch (Exception)
-        {
-            texture = null;
-        }
-        callback(texture);
+        Sprite sprite = GameManager.GetSprite(path);
+        callback(sprite == null ? null : sprite.texture);
         yield break;
     }
 }
