@@ -99,28 +99,31 @@ public class Connecting : MonoBehaviour
         return savior;
     }
 
-    // Adds the record's row (_id after dbindex, ref 0, its index columns and its encrypted data),
-    // then a row for each element of its lists.
+    // Adds the record's row (_id after dbindex, ref 0, its index columns and its encrypted data,
+    // bound as parameters), then a row for each element of its lists.
     public void InsertUserData(string table, Hashtable record)
     {
         object[] keys = ((List<object>)GameManager.indexkey[table]).ToArray();
         string ins = "INSERT INTO " + table + " ( ";
         string val = "VALUES ( ";
+        List<object> values = new List<object>();
         int i;
         for (i = 0; i < keys.Length && record.ContainsKey(keys[i]); i += 2)
         {
             ins += keys[i] + ", ";
-            val += Value(record[keys[i]], (string)keys[i + 1]) + ", ";
+            val += "?, ";
+            values.Add(record[keys[i]]);
         }
         int refer = ++dbindex;
-        GameManager.userdb.ExecuteNonQueryEx(ins + "_id, ref, data ) " + val + refer + ", 0, " + Data(table, record) + " )");
-        ExpandUser(keys, ref i, record, ins, val, refer, null, table);
+        GameManager.userdb.ExecuteNonQueryEx(ins + "_id, ref, data ) " + val + "?, ?, ? )", new List<object>(values) { refer, 0, Data(table, record) }.ToArray());
+        ExpandUser(keys, ref i, record, ins, val, refer, null, table, values);
     }
 
     // From keys[i] on, an index key "list__field" makes a row for each element of the record's list
     // (or of the list given): the parent's columns, the element's fields, ref the parent's _id and
-    // the element as its data. Keys of columns that the record lacks are passed over.
-    public void ExpandUser(object[] keys, ref int i, Hashtable record, string cins, string cval, int refer, List<object> list, string table)
+    // the element as its data. Keys of columns that the record lacks are passed over. cvalues are
+    // bound to the ? of cval, then the element's values to the ? added after them.
+    public void ExpandUser(object[] keys, ref int i, Hashtable record, string cins, string cval, int refer, List<object> list, string table, List<object> cvalues = null)
     {
         if (dbindex < refer)
         {
@@ -146,28 +149,26 @@ public class Connecting : MonoBehaviour
             {
                 string ins = cins;
                 string val = cval;
+                List<object> values = new List<object>(cvalues ?? new List<object>());
                 for (int k = i; k < end; k += 2)
                 {
                     string field = ((string)keys[k]).Substring(prefix.Length);
                     if (item.ContainsKey(field))
                     {
                         ins += keys[k] + ", ";
-                        val += Value(item[field], (string)keys[k + 1]) + ", ";
+                        val += "?, ";
+                        values.Add(item[field]);
                     }
                 }
-                GameManager.userdb.ExecuteNonQueryEx(ins + "_id, ref, data ) " + val + (++dbindex) + ", " + refer + ", " + Data(table, item) + " )");
+                values.AddRange(new object[] { ++dbindex, refer, Data(table, item) });
+                GameManager.userdb.ExecuteNonQueryEx(ins + "_id, ref, data ) " + val + "?, ?, ? )", values.ToArray());
             }
             i = end - 2;
         }
     }
 
-    private static string Value(object value, string type)
-    {
-        return type.Equals("text") ? "\"" + value.ToString().Replace("\"", "\"\"") + "\"" : value.ToString();
-    }
-
     private static string Data(string table, Hashtable record)
     {
-        return "\"" + GameManager.requestEncrypt(Json.Encode(record), GameManager.phpkey[table], GameManager.mstkey["mst"]) + "\"";
+        return GameManager.requestEncrypt(Json.Encode(record), GameManager.phpkey[table], GameManager.mstkey["mst"]);
     }
 }

@@ -1,7 +1,8 @@
 // Replacement for the outside Unity SQLite wrapper (SqliteDatabase, DataTable, DataRow), written
 // from its callers and handing on to Mono.Data.Sqlite. Integer columns come back as int (long when
 // larger), text as string, NULL as null. The ...Ex calls run on the connection that
-// transactionStart opened, until transactionCommit.
+// transactionStart opened, until transactionCommit; ExecuteNonQueryEx binds its values to the
+// query's ? in order.
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 
@@ -45,10 +46,10 @@ public class SqliteDatabase
         return Query(connection, query);
     }
 
-    public void ExecuteNonQueryEx(string query)
+    public void ExecuteNonQueryEx(string query, params object[] values)
     {
-        if (connection == null) ExecuteNonQuery(query);
-        else NonQuery(connection, query);
+        if (connection == null) using (SqliteConnection c = Open()) NonQuery(c, query, values);
+        else NonQuery(connection, query, values);
     }
 
     private SqliteConnection Open()
@@ -79,9 +80,13 @@ public class SqliteDatabase
         return table;
     }
 
-    private static void NonQuery(SqliteConnection c, string query)
+    private static void NonQuery(SqliteConnection c, string query, params object[] values)
     {
-        using (SqliteCommand command = new SqliteCommand(query, c)) command.ExecuteNonQuery();
+        using (SqliteCommand command = new SqliteCommand(query, c))
+        {
+            foreach (object value in values) command.Parameters.Add(new SqliteParameter { Value = value });
+            command.ExecuteNonQuery();
+        }
     }
 }
 
