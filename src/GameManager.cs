@@ -3085,7 +3085,7 @@ public class GameManager : MonoBehaviour {
 								if(((string)columns[i + 1]).Equals("text")) {
 									val += "\"" + Convert.ToString(value[key]).Replace("\"", "\"\"") + "\", ";
 								} else {
-									val += value[key] + ", ";
+									val += (value[key] ?? "null") + ", ";
 								}
 							}
 							print ("savior "+mst["name"]+"="+ Json.Encode(value));
@@ -3154,7 +3154,7 @@ public class GameManager : MonoBehaviour {
 			}
 			catch (Exception ex) { }
 
-            if (tmp[key].GetType().Name.Equals("Hashtable"))
+            if (tmp[key] != null && tmp[key].GetType().Name.Equals("Hashtable"))
             {
 				tmp[key] = ChangeStringToNumber((Hashtable)tmp[key]);
 			}
@@ -3286,7 +3286,7 @@ public class GameManager : MonoBehaviour {
 
     public static int BGM_Volume {
         get{ 
-            return (int)Math.Round(GameManager.mpBgm.volume * 100.0f);
+            return GameManager.mpBgm == null ? GameManager.volume_bgm : (int)Math.Round(GameManager.mpBgm.volume * 100.0f);
         }
         set{
             if (GameManager.mpBgm != null) {
@@ -3298,7 +3298,7 @@ public class GameManager : MonoBehaviour {
     public static int SE_Volume {
         get{ 
 		
-      		return (int)Math.Round(GameManager.mpWav.volume * 100.0f);
+      		return GameManager.mpWav == null ? GameManager.volume_se : (int)Math.Round(GameManager.mpWav.volume * 100.0f);
 		}
 		set{
 		    if (GameManager.mpWav != null) {
@@ -3309,7 +3309,7 @@ public class GameManager : MonoBehaviour {
 
     public static int Voice_Volume {
         get{ 
-            return (int)Math.Round(GameManager.mpVce.volume * 100.0f);
+            return GameManager.mpVce == null ? GameManager.volume_voice : (int)Math.Round(GameManager.mpVce.volume * 100.0f);
         }
         set{
 			if (GameManager.mpVce != null) {

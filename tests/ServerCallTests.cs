@@ -54,6 +54,7 @@ public class ServerCallTests : GameTest
         Hashtable first = (Hashtable)((List<object>)item["rows"])[0];
         item["version"] = 2;
         first["item_name"] = "新しい回復薬";
+        first["price"] = null;
         string userid = GameManager.userid;
         try
         {
@@ -63,9 +64,11 @@ public class ServerCallTests : GameTest
         {
             item["version"] = 1;
             first["item_name"] = "回復薬";
+            first["price"] = 10;
         }
         Assert.Equal(userid, GameManager.userid);
         Assert.Equal("新しい回復薬", GameManager.getDataName(2, 1));
+        Assert.Null(GameManager.GetSqlOne("item_mst", "item_id = 1")["price"]);
         Assert.Null(GameManager.GetSqlOne("weapon_mst", "weapon_id = 1"));
         Assert.Contains("\"item\":2", PlayerPrefs.GetString(OHDefines.MST_VER));
     }

@@ -28,6 +28,7 @@ public class SoundTests : GameTest
         GameManager.playBgm("");
         Frames(1);
         Assert.Null(GameManager.mpBgm);
+        Assert.Equal(GameManager.volume_bgm, GameManager.BGM_Volume);
         Assert.Null(GameObject.Find("bgm01"));
     }
 
