@@ -63,7 +63,6 @@ public static class Scenes
 
         GameObject diamond = Node(shopPanel, "DiamondPanel");
         panel = Node(diamond, "DiaListPanel");
-        Label(panel, "PurchaseNumberText", null);
         GameObject content = Node(panel, "DiamondContent", typeof(ShopListScrollDia));
         content.GetComponent<ShopListScrollDia>().changeShop = shop;
         ListNode(content, "DiamondNode");
@@ -74,7 +73,7 @@ public static class Scenes
         Button(panel, "BackBtn", "戻る", shop.ShopPage);
         Node(diamond, "ConfirmationDialog");
         Node(diamond, "UpperlimitPanel");
-        Node(diamond, "PossessionPanel");
+        Label(Node(diamond, "PossessionPanel"), "PurchaseNumberText", null);
         panel = Node(diamond, "PaymentPanel");
         Node(panel, "PaymentImg");
         Node(panel, "DiamondPaymentDialog");

@@ -449,11 +449,11 @@ public class ChangeShop : OHBehaviour
 		Shop_Panel.SetActive(true);
 		ShopMain_Panel.SetActive(false);
 		Diamond_Panel.SetActive(true);
-		DiaList_Panel.SetActive(true);
+		DiaList_Panel.SetActive(false);
 		Purchase_Panel.SetActive(false);
 		Birthday_Panel.SetActive(false);
         Upperlimit_Panel.SetActive(false);
-        Possession_Panel.SetActive(false);
+        Possession_Panel.SetActive(true);
         Payment_Panel.SetActive(false);
         Item_Panel.SetActive(false);
         Bgm_Panel.SetActive(false);

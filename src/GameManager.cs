@@ -2463,7 +2463,7 @@ public class GameManager : MonoBehaviour {
 				obj.name = "Connecting__";
 				obj.SetActive(false);
 				Destroy (obj);
-				if (GameManager.tutorialState == (int)TutorialState.PartyStart &&
+				if (GameManager.tutorialState == (int)TutorialState.PartyStart ||
 				    GameManager.tutorialState == (int)TutorialState.Default ) {
 					connectorder = 0;
 					connectable = 0;
@@ -3385,6 +3385,7 @@ public class GameManager : MonoBehaviour {
 	public static int volBgmSeek = 35;
 	private static int mBgmDelay= 100;
 	private static float mBgmVol = volBgmSeek;
+	private static float mSeVol = volBgmSeek;
 	private static float mBgmMaxVol = volBgmSeek;
 	private static float mBgmFade = volBgmSeek / 10.0f;
 	
@@ -3739,24 +3740,23 @@ public class GameManager : MonoBehaviour {
 	}
 
     private static void SeFadeTimer() {
-        log("GameManager", "SeFadeTimer->"+mBgmVol+" < "+mBgmFade);
-        if ( mBgmVol < mBgmFade ){
+        log("GameManager", "SeFadeTimer->"+mSeVol+" < "+mBgmFade);
+        if ( mSeVol < mBgmFade ){
             playSe();
         }else{
-            mBgmVol -= mBgmFade;
-            GameManager.mpWav.volume = mBgmVol / 100.0f;
+            mSeVol -= mBgmFade;
+            GameManager.mpWav.volume = mSeVol / 100.0f;
             GameManager.mpWav.mBgmDelay = (float)mBgmDelay / 1000.0f;
-            mNowBgm = null;
-            log("GameManager", "SeFadeTimer:fade:mBgmVol="+mpWav.volume);
+            log("GameManager", "SeFadeTimer:fade:mSeVol="+mpWav.volume);
         }
         log("GameManager", "<-SeFadeTimer");
     }
     
     public static void fadeOutSe(float delay) {
         if (GameManager.mpWav != null && volume_se > 0) {
-        	log("GameManager", "  ->"+mBgmVol+" < "+mBgmFade);
+        	log("GameManager", "  ->"+mSeVol+" < "+mBgmFade);
 
-	        mBgmVol = volume_se;
+	        mSeVol = volume_se;
 	        mpWav.mBgmFadeTimer = SeFadeTimer;
 	        mpWav.mBgmDelay = delay;
 	

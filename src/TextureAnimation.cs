@@ -35,9 +35,9 @@ public class TextureAnimation : OHBehaviour {
 
             if (frame == 0) {
 
-                // The first image blocks until it is loaded, retrying the load until setTexture
-                // has stored a texture, so playback never starts blank.
-                while (this.textureData == null) {
+                // The first image blocks until its load has finished, so playback starts with it
+                // when it can be loaded.
+                if (this.textureData == null) {
 
                     loadSprite = StartCoroutine(GetTextureAsync(pathList[i], callbackTexture));
 
