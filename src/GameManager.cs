@@ -711,44 +711,44 @@ public class GameManager : MonoBehaviour {
 
 	public static Hashtable eventData = null;
 
-    // / <summary>
-    // / 通信中フラグ
-    // / </summary>
+    /// <summary>
+    /// 通信中フラグ
+    /// </summary>
     public static bool isTransaction = false;
 
-    // / <summary>
-    // / ガチャスカウトインフォを初めて開いているか
-    // / </summary>
+    /// <summary>
+    /// ガチャスカウトインフォを初めて開いているか
+    /// </summary>
     public static bool infoFirstOpenFlag = false;
 
-    // / <summary>
-    // / シナリオ7ダウンロード済フラグ
-    // / </summary>
+    /// <summary>
+    /// シナリオ7ダウンロード済フラグ
+    /// </summary>
     public static bool dlSavior7Flag = false;
 
-    // / <summary>
-    // / ソート identification No
-    // / </summary>
+    /// <summary>
+    /// ソート identification No
+    /// </summary>
     public static int sort_no = 0;
 
-    // / <summary>
-    // / ソート フィルター
-    // / </summary>
+    /// <summary>
+    /// ソート フィルター
+    /// </summary>
     public static int[] sort_filter = { 1, 1, 1, 1, 1 };
 
-    // / <summary>
-    // / ソート identification フラグ
-    // / </summary>
+    /// <summary>
+    /// ソート identification フラグ
+    /// </summary>
     public static int sort_desc = 1;
 
-    // / <summary>
-    // / しもべソート 捕虜ID
-    // / </summary>
+    /// <summary>
+    /// しもべソート 捕虜ID
+    /// </summary>
     public static List<long> prisoner_savior_id = new List<long> ();
 
-    // / <summary>
-    // / 画面移動時、情報を再取得するか判断するフラグ
-    // / </summary>
+    /// <summary>
+    /// 画面移動時、情報を再取得するか判断するフラグ
+    /// </summary>
     public static bool[] reload = new bool[10];
 
     private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
