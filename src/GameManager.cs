@@ -2167,7 +2167,7 @@ public class GameManager : MonoBehaviour {
 
     public static IEnumerator CheckMasterVer(MonoBehaviour mb)
     {
-        if (GameManager.needreboot || GameManager.gamestatus < 6 )
+        if (GameManager.needreboot || GameManager.gamestatus < GAMESTT_TUTORIAL_END )
         {
             yield break;
         }
