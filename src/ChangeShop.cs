@@ -844,7 +844,7 @@ public class ChangeShop : OHBehaviour
                 var bottom = (int)((Screen.height - top - height));
                 Debug.Log("<color=red>左:" + left + ", 上:" + top + ", 右:" + right + ", 下:" + bottom + "</color>");
 
-                obj.GetComponent<WebView>().Init((int)left, (int)top, (int)right, (int)bottom);
+                obj.GetComponent<WebView>().Init(left, top, right, bottom);
                 obj.GetComponent<WebView>().Load(url);
             }
         }
@@ -878,7 +878,7 @@ public class ChangeShop : OHBehaviour
                 var bottom = (int)((Screen.height - top - height));
                 Debug.Log("<color=red>左:" + left + ", 上:" + top + ", 右:" + right + ", 下:" + bottom + "</color>");
 
-                obj.GetComponent<WebView>().Init((int)left, (int)top, (int)right, (int)bottom);
+                obj.GetComponent<WebView>().Init(left, top, right, bottom);
                 obj.GetComponent<WebView>().Load(url);
             }
 
@@ -912,7 +912,7 @@ public class ChangeShop : OHBehaviour
                 var bottom = (int)((Screen.height - top - height));
                 Debug.Log("<color=red>左:" + left + ", 上:" + top + ", 右:" + right + ", 下:" + bottom + "</color>");
 
-                obj.GetComponent<WebView>().Init((int)left, (int)top, (int)right, (int)bottom);
+                obj.GetComponent<WebView>().Init(left, top, right, bottom);
                 obj.GetComponent<WebView>().Load(url);
             }
         }
@@ -1130,7 +1130,7 @@ public class ChangeShop : OHBehaviour
         Bgm_Panel.SetActive(false);
         SortDialog_Panel.SetActive(false);
         Dialog_Panel.SetActive(false);
-		GameObject.Find ("ItemContent").GetComponent<ShopListScrollItem> ().Init(new Action<Hashtable>(BuyConfirmationDialogPage));
+		GameObject.Find ("ItemContent").GetComponent<ShopListScrollItem> ().Init(BuyConfirmationDialogPage);
     }
     public void ShopItemDiaListPage()
     {
@@ -1244,7 +1244,7 @@ public class ChangeShop : OHBehaviour
         SortDialog_Panel.SetActive(false);
         Dialog_Panel.SetActive(false);
 
-        GameObject.Find ("BgmContent").GetComponent<ShopListScrollBgm> ().Init(new Action<Hashtable>(BuyBgmConfirmationDialogPage));
+        GameObject.Find ("BgmContent").GetComponent<ShopListScrollBgm> ().Init(BuyBgmConfirmationDialogPage);
     }
 
     public void BuyBgmConfirmationDialogPage(Hashtable shopBgm)

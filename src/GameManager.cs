@@ -3332,7 +3332,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public static bool playBgm() {
-		return playBgm((string)null, false);
+		return playBgm(null, false);
 	}
 
 	public static bool playBgm(string fname) {
@@ -3418,7 +3418,7 @@ public class GameManager : MonoBehaviour {
 		}else{
 			mBgmVol -= mBgmFade;
 			GameManager.mpBgm.volume = mBgmVol / 100.0f;
-			GameManager.mpBgm.mBgmDelay = (float)mBgmDelay / 1000.0f;
+			GameManager.mpBgm.mBgmDelay = mBgmDelay / 1000.0f;
 			mNowBgm = null;
 			log("GameManager", "BgmFadeTimer:fade:mBgmVol="+mpBgm.volume);
 		}
@@ -3492,7 +3492,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public static bool playVoice() {
-		return playVoice((string)null,false);
+		return playVoice(null,false);
 	}
 
     public static bool playVoice(int savior_id, int category, int option = 0, bool emotion = false, bool sync = false) {
@@ -3606,7 +3606,7 @@ public class GameManager : MonoBehaviour {
     private static string szWav = null;
 
     public static bool playSe() {
-        return playSe ((string)(null) );
+        return playSe (null);
     }
 
     public static bool playSe(string fname, string tag = null) {
@@ -3746,7 +3746,7 @@ public class GameManager : MonoBehaviour {
         }else{
             mSeVol -= mBgmFade;
             GameManager.mpWav.volume = mSeVol / 100.0f;
-            GameManager.mpWav.mBgmDelay = (float)mBgmDelay / 1000.0f;
+            GameManager.mpWav.mBgmDelay = mBgmDelay / 1000.0f;
             log("GameManager", "SeFadeTimer:fade:mSeVol="+mpWav.volume);
         }
         log("GameManager", "<-SeFadeTimer");
