@@ -3712,7 +3712,7 @@ public class GameManager : MonoBehaviour {
 		return true;
 	}
 
-    private static MediaPlayer FindMediaPllayer(string fname, string tag)
+    private static MediaPlayer FindMediaPlayer(string fname, string tag)
     {
         MediaPlayer mp = null;
         if (!string.IsNullOrEmpty(tag))
@@ -3729,7 +3729,7 @@ public class GameManager : MonoBehaviour {
     }
     
 	public static bool stopSe(string fname, string tag = null) {
-		MediaPlayer mp = FindMediaPllayer(fname,tag);
+		MediaPlayer mp = FindMediaPlayer(fname,tag);
 		if (mp != null) {
 			GameManager.mpWav = mp;
 			GameManager.playSe ();
