@@ -1377,13 +1377,11 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		public static DateTime FromUnixTime(long unixTime) {
-			DateTime d = UNIX_EPOCH;
-			return d.AddSeconds (unixTime).ToLocalTime();
+			return UNIX_EPOCH.AddSeconds (unixTime).ToLocalTime();
 		}
 		
 		public static long FromDateTime(DateTime dateTime) {
-			double timespan = (dateTime.ToUniversalTime() - UNIX_EPOCH).TotalSeconds;
-			return (long)timespan;
+			return (long)(dateTime.ToUniversalTime() - UNIX_EPOCH).TotalSeconds;
 		}
 	}
 	
@@ -2017,10 +2015,9 @@ public class GameManager : MonoBehaviour {
                         equip_data.Reverse();
                     }
                 }
-                Hashtable equipment = new Hashtable();
                 foreach (Hashtable data in equip_data)
                 {
-                    equipment = SaviorFunction.EquipmentRevisionStatus(data, saviorData2);
+                    Hashtable equipment = SaviorFunction.EquipmentRevisionStatus(data, saviorData2);
                     saviorData2["atk"] = Convert.ToSingle(saviorData2["atk"]) + Convert.ToSingle(equipment["atkUp"]);
                     saviorData2["def"] = Convert.ToSingle(saviorData2["def"]) + Convert.ToSingle(equipment["defUp"]);
                     saviorData2["hp"] = Convert.ToSingle(saviorData2["hp"]) + Convert.ToSingle(equipment["hpUp"]);
@@ -2210,8 +2207,8 @@ public class GameManager : MonoBehaviour {
 			val += string.Format("{0}, ", value);
 			sel += string.Format("{0} = {1} and ",key,value);
         }
-        string cins = string.Copy(ins);
-        string cval = string.Copy(val);
+        string cins = ins;
+        string cval = val;
         userdb.transactionStart();
 		string script = "SELECT MAX(_id) AS MAXID FROM get_savior";
 		DataTable tbl = userdb.ExecuteQueryEx(script);
@@ -3225,11 +3222,8 @@ public class GameManager : MonoBehaviour {
         aes.KeySize = KeySize;
         aes.BlockSize = BlockSize;
 
-		byte[] byteKey = new byte[0];
-        byte[] byteIV = new byte[0];
-
-		byteKey = System.Text.Encoding.UTF8.GetBytes(aes_key);
-		byteIV = System.Text.Encoding.UTF8.GetBytes(aes_iv);
+		byte[] byteKey = System.Text.Encoding.UTF8.GetBytes(aes_key);
+		byte[] byteIV = System.Text.Encoding.UTF8.GetBytes(aes_iv);
 
         /**************The**Encrypted***************/
         ICryptoTransform encrypter = aes.CreateEncryptor(byteKey, byteIV);
@@ -3259,10 +3253,8 @@ public class GameManager : MonoBehaviour {
 		aes.KeySize = KeySize;
         aes.BlockSize = BlockSize;
 
-		byte[] byteKey = new byte[0];
-        byte[] byteIV = new byte[0];
-
-		byteKey = System.Text.Encoding.UTF8.GetBytes(aes_key);
+		byte[] byteKey = System.Text.Encoding.UTF8.GetBytes(aes_key);
+        byte[] byteIV;
 
 		if (aes_iv == null) {
 			byteIV = null;
